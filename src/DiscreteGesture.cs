@@ -1,0 +1,6 @@
+/// <summary>
+/// Type for gestures that report once, when they complete.
+/// </summary>
+public class DiscreteGesture : Gesture
+{
+}
