@@ -1,0 +1,177 @@
+// Stand-in for the engine (UnityEngine): animation, sound, effects, lines, lights, materials and loaded
+// resources. Not the engine; see README.md. Every clip and sound is a blank placeholder of one fixed length.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public class AnimationState
+	{
+		/// <summary>Every clip plays for this long at speed 1.</summary>
+		public const float ClipLength = 1f;
+		internal Animation owner;
+		internal bool on;
+		internal float startTime;
+		public float speed = 1f;
+		public float weight = 1f;
+		public WrapMode wrapMode = WrapMode.Default;
+
+		bool Loops
+		{
+			get
+			{
+				WrapMode m = wrapMode == WrapMode.Default ? owner.wrapMode : wrapMode;
+				return m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever;
+			}
+		}
+
+		public float time
+		{
+			get { return (Time.time - startTime) * speed; }
+			set { startTime = Time.time - value / (speed == 0 ? 1 : speed); }
+		}
+
+		/// <summary>Enabling a state plays it.</summary>
+		public bool enabled
+		{
+			get { return playing; }
+			set { if (value && !playing) startTime = Time.time; on = value; }
+		}
+
+		internal bool playing { get { return on && (Loops || time < ClipLength); } }
+	}
+
+	public class Animation : Behaviour
+	{
+		public WrapMode wrapMode = WrapMode.Default;
+		[NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		[NonSerialized] string last = "default";
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s;
+				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { owner = this };
+				return s;
+			}
+		}
+
+		public bool isPlaying { get { foreach (var s in states.Values) if (s.playing) return true; return false; } }
+		public bool IsPlaying(string name) { return this[name].playing; }
+
+		public bool Play() { return Play(last); }
+		public bool Play(string name)
+		{
+			Stop();
+			last = name;
+			AnimationState s = this[name];
+			s.on = true;
+			s.startTime = Time.time;
+			return true;
+		}
+
+		/// <summary>Fades to the clip: the others stop; a clip already playing goes on.</summary>
+		public void CrossFade(string name)
+		{
+			foreach (var pair in states) if (pair.Key != name) pair.Value.on = false;
+			if (!IsPlaying(name)) Play(name);
+		}
+
+		public void Stop() { foreach (var s in states.Values) s.on = false; }
+	}
+
+	public struct Keyframe
+	{
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+		/// <summary>Straight between its keys; the end keys' values outside them.</summary>
+		public float Evaluate(float t)
+		{
+			if (keys == null || keys.Length == 0) return 0;
+			if (t <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (t <= keys[i].time)
+				{
+					Keyframe a = keys[i - 1], b = keys[i];
+					return a.value + (b.value - a.value) * (t - a.time) / (b.time - a.time);
+				}
+			return keys[keys.Length - 1].value;
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
+		public bool playOnAwake = true;
+		public AudioRolloffMode rolloffMode;
+		[NonSerialized] bool on;
+		[NonSerialized] float startTime, pausedAt = -1;
+
+		/// <summary>Each Play is reported to the host.</summary>
+		public void Play()
+		{
+			if (clip == null) return;
+			startTime = pausedAt >= 0 ? Time.time - pausedAt : Time.time;
+			pausedAt = -1;
+			on = true;
+			if (Host.soundPlayed != null) Host.soundPlayed(this);
+		}
+		public void Stop() { on = false; pausedAt = -1; }
+		public void Pause() { if (isPlaying) pausedAt = time; on = false; }
+		public bool isPlaying { get { return on && clip != null && (loop || Time.time - startTime < clip.length); } }
+		public float time { get { return on && clip != null ? (Time.time - startTime) % clip.length : 0; } }
+	}
+
+	public class ParticleSystem : Component
+	{
+		public int playCount;
+		public void Play() { playCount++; }
+	}
+
+	public class Texture : Object { }
+
+	public class Material : Object
+	{
+		public Texture mainTexture;
+	}
+
+	public class Renderer : Behaviour
+	{
+		public Material material = new Material();
+	}
+
+	public class LineRenderer : Renderer
+	{
+		public bool useWorldSpace = true;
+		public Vector3[] positions = new Vector3[0];
+		public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
+		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+	}
+
+	public class Light : Behaviour { }
+
+	public static class Resources
+	{
+		/// <summary>A placeholder texture of that name.</summary>
+		public static Object Load(string name) { return new Texture { name = name }; }
+	}
+}
