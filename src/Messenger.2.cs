@@ -17,20 +17,13 @@ public enum MessengerMode
 	REQUIRE_LISTENER = 1
 }
 
-static public class Messenger
+static public partial class Messenger
 {
 	public static MessengerMode mode = MessengerMode.DONT_REQUIRE_LISTENER;
 
     static public bool logAllMessages = false;
 
 	static public Dictionary<string, Delegate> eventTable = new Dictionary<string, Delegate>();
-
-	static public void AddListener(string eventType, Callback handler)
-	{
-		OnListenerAdding(eventType, handler);
-		
-		eventTable[eventType] = (Callback)eventTable[eventType] + handler;
-	}
 
 	static public void AddListener<T>(string eventType, Callback<T> handler)
 	{
@@ -50,13 +43,6 @@ static public class Messenger
 		eventTable[eventType] = (Callback<T, U, V>)eventTable[eventType] + handler;
 	}
 	
-	static public void RemoveListener(string eventType, Callback handler)
-	{
-		OnListenerRemoving(eventType, handler);	
-		eventTable[eventType] = (Callback)eventTable[eventType] - handler;
-		OnListenerRemoved(eventType);
-	}
-
 	static public void RemoveListener<T>(string eventType, Callback<T> handler)
 	{
 		OnListenerRemoving(eventType, handler);
@@ -78,29 +64,9 @@ static public class Messenger
 		OnListenerRemoved(eventType);
 	}
 
-	static public void Broadcast(string eventType)
-	{
-		OnBroadcasting(eventType);
-		
-		Delegate d;
-		if (eventTable.TryGetValue(eventType, out d))
-		{
-			Callback callback = d as Callback;
-			
-			if (callback != null)
-			{
-				callback();
-			}
-			else
-			{
-				throw CreateBroadcastSignatureException(eventType);
-			}
-		}
-	}
-
 	static public void Broadcast<T>(string eventType, T arg1)
 	{
-		OnBroadcasting(eventType);
+		OnBroadcasting(eventType, mode);
 		
 		Delegate d;
 		if (eventTable.TryGetValue(eventType, out d))
@@ -122,7 +88,7 @@ static public class Messenger
 
 	static public void Broadcast<T, U>(string eventType, T arg1, U arg2)
 	{
-		OnBroadcasting(eventType);
+		OnBroadcasting(eventType, mode);
 		
 		Delegate d;
 		if (eventTable.TryGetValue(eventType, out d))
@@ -144,7 +110,7 @@ static public class Messenger
 
 	static public void Broadcast<T, U, V>(string eventType, T arg1, U arg2, V arg3)
 	{
-		OnBroadcasting(eventType);
+		OnBroadcasting(eventType, mode);
 		
 		Delegate d;
 		if (eventTable.TryGetValue(eventType, out d))
@@ -207,7 +173,7 @@ static public class Messenger
 		}
 	}
 
-	static public void OnBroadcasting(string eventType)
+	static public void OnBroadcasting(string eventType, MessengerMode mode)
 	{
 		if (mode == MessengerMode.REQUIRE_LISTENER && !eventTable.ContainsKey(eventType))
 		{

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// <para>    Callback&lt;T, U&gt;   : FUNCTION: void FUNCTION(T arg1, U arg2)</para>
 /// <para>    Callback&lt;T, U, V&gt;: FUNCTION: void FUNCTION(T arg1, U arg2, V arg3)</para>
 /// </summary>
-static public class Messenger
+static public partial class Messenger
 {
     /// <summary>
     /// AddListener
@@ -19,10 +19,10 @@ static public class Messenger
     {
         // OnListenerAdding runs first, presumably so eventTable has an entry for the key;
         // otherwise the indexer read below would throw KeyNotFoundException.
-        MessengerInternal.OnListenerAdding(eventType, handler);
+        Messenger.OnListenerAdding(eventType, handler);
         // Delegate + adds the handler to the chain. Adding the same handler twice makes it run
         // twice.
-        MessengerInternal.eventTable[eventType] = (Callback)MessengerInternal.eventTable[eventType] + handler;
+        Messenger.eventTable[eventType] = (Callback)Messenger.eventTable[eventType] + handler;
     }
     /// <summary>
     /// RemoveListener
@@ -30,11 +30,11 @@ static public class Messenger
     /// </summary>
     static public void RemoveListener(string eventType, Callback handler)
     {
-        MessengerInternal.OnListenerRemoving(eventType, handler);
+        Messenger.OnListenerRemoving(eventType, handler);
         // Delegate - removes the last matching occurrence. OnListenerRemoved then runs to handle a
         // key left empty.
-        MessengerInternal.eventTable[eventType] = (Callback)MessengerInternal.eventTable[eventType] - handler;
-        MessengerInternal.OnListenerRemoved(eventType);
+        Messenger.eventTable[eventType] = (Callback)Messenger.eventTable[eventType] - handler;
+        Messenger.OnListenerRemoved(eventType);
     }
     /// <summary>
     /// Broadcast
@@ -42,7 +42,7 @@ static public class Messenger
     /// </summary>
     static public void Broadcast(string eventType)
     {
-        Broadcast(eventType, MessengerInternal.DEFAULT_MODE);
+        Broadcast(eventType, Messenger.mode);
     }
     /// <summary>
     /// Broadcast
@@ -50,11 +50,11 @@ static public class Messenger
     /// </summary>
     static public void Broadcast(string eventType, MessengerMode mode)
     {
-        MessengerInternal.OnBroadcasting(eventType, mode);
+        Messenger.OnBroadcasting(eventType, mode);
         Delegate del;
         // A key that was never registered is silently ignored. OnBroadcasting receives the mode
         // and may act on a missing key first.
-        if (MessengerInternal.eventTable.TryGetValue(eventType, out del))
+        if (Messenger.eventTable.TryGetValue(eventType, out del))
         {
             // A key registered with a different argument list fails this cast and throws instead
             // of being skipped.
@@ -67,7 +67,7 @@ static public class Messenger
             }
             else
             {
-                throw MessengerInternal.CreateBroadcastSignatureException(eventType);
+                throw Messenger.CreateBroadcastSignatureException(eventType);
             }
         }
     }
@@ -87,7 +87,7 @@ static public class Messenger<T>
     {
         // The static constructor runs once per closed generic type, and each one takes the same
         // shared dictionary.
-        eventTable = MessengerInternal.eventTable;
+        eventTable = Messenger.eventTable;
     }
     /// <summary>
     /// AddListener
@@ -95,7 +95,7 @@ static public class Messenger<T>
     /// </summary>
     static public void AddListener(string eventType, Callback<T> handler)
     {
-        MessengerInternal.OnListenerAdding(eventType, handler);
+        Messenger.OnListenerAdding(eventType, handler);
         // Casting the stored delegate to Callback<T> throws InvalidCastException if the name
         // already holds a different signature, unless OnListenerAdding rejects that case first.
         eventTable[eventType] = (Callback<T>)eventTable[eventType] + handler;
@@ -106,9 +106,9 @@ static public class Messenger<T>
     /// </summary>
     static public void RemoveListener(string eventType, Callback<T> handler)
     {
-        MessengerInternal.OnListenerRemoving(eventType, handler);
+        Messenger.OnListenerRemoving(eventType, handler);
         eventTable[eventType] = (Callback<T>)eventTable[eventType] - handler;
-        MessengerInternal.OnListenerRemoved(eventType);
+        Messenger.OnListenerRemoved(eventType);
     }
     /// <summary>
     /// Broadcast
@@ -116,7 +116,7 @@ static public class Messenger<T>
     /// </summary>
     static public void Broadcast(string eventType, T arg1)
     {
-        Broadcast(eventType, arg1, MessengerInternal.DEFAULT_MODE);
+        Broadcast(eventType, arg1, Messenger.mode);
     }
     /// <summary>
     /// Broadcast
@@ -124,7 +124,7 @@ static public class Messenger<T>
     /// </summary>
     static public void Broadcast(string eventType, T arg1, MessengerMode mode)
     {
-        MessengerInternal.OnBroadcasting(eventType, mode);
+        Messenger.OnBroadcasting(eventType, mode);
         Delegate del;
         if (eventTable.TryGetValue(eventType, out del))
         {
@@ -137,7 +137,7 @@ static public class Messenger<T>
             }
             else
             {
-                throw MessengerInternal.CreateBroadcastSignatureException(eventType);
+                throw Messenger.CreateBroadcastSignatureException(eventType);
             }
         }
     }
@@ -151,7 +151,7 @@ static public class Messenger<T, U>
     static private Dictionary<string, Delegate> eventTable;
     static Messenger()
     {
-        eventTable = MessengerInternal.eventTable;
+        eventTable = Messenger.eventTable;
     }
     /// <summary>
     /// AddListener
@@ -159,7 +159,7 @@ static public class Messenger<T, U>
     /// </summary>
     static public void AddListener(string eventType, Callback<T, U> handler)
     {
-        MessengerInternal.OnListenerAdding(eventType, handler);
+        Messenger.OnListenerAdding(eventType, handler);
         // Same shared table and cast rules as the one-argument version.
         eventTable[eventType] = (Callback<T, U>)eventTable[eventType] + handler;
     }
@@ -169,9 +169,9 @@ static public class Messenger<T, U>
     /// </summary>
     static public void RemoveListener(string eventType, Callback<T, U> handler)
     {
-        MessengerInternal.OnListenerRemoving(eventType, handler);
+        Messenger.OnListenerRemoving(eventType, handler);
         eventTable[eventType] = (Callback<T, U>)eventTable[eventType] - handler;
-        MessengerInternal.OnListenerRemoved(eventType);
+        Messenger.OnListenerRemoved(eventType);
     }
     /// <summary>
     /// Broadcast
@@ -179,7 +179,7 @@ static public class Messenger<T, U>
     /// </summary>
     static public void Broadcast(string eventType, T arg1, U arg2)
     {
-        Broadcast(eventType, arg1, arg2, MessengerInternal.DEFAULT_MODE);
+        Broadcast(eventType, arg1, arg2, Messenger.mode);
     }
     /// <summary>
     /// Broadcast
@@ -187,7 +187,7 @@ static public class Messenger<T, U>
     /// </summary>
     static public void Broadcast(string eventType, T arg1, U arg2, MessengerMode mode)
     {
-        MessengerInternal.OnBroadcasting(eventType, mode);
+        Messenger.OnBroadcasting(eventType, mode);
         Delegate del;
         if (eventTable.TryGetValue(eventType, out del))
         {
@@ -200,7 +200,7 @@ static public class Messenger<T, U>
             }
             else
             {
-                throw MessengerInternal.CreateBroadcastSignatureException(eventType);
+                throw Messenger.CreateBroadcastSignatureException(eventType);
             }
         }
     }
@@ -214,7 +214,7 @@ static public class Messenger<T, U, V>
     static private Dictionary<string, Delegate> eventTable;
     static Messenger()
     {
-        eventTable = MessengerInternal.eventTable;
+        eventTable = Messenger.eventTable;
     }
     /// <summary>
     /// AddListener
@@ -222,7 +222,7 @@ static public class Messenger<T, U, V>
     /// </summary>
     static public void AddListener(string eventType, Callback<T, U, V> handler)
     {
-        MessengerInternal.OnListenerAdding(eventType, handler);
+        Messenger.OnListenerAdding(eventType, handler);
         // Same shared table and cast rules as the other versions.
         eventTable[eventType] = (Callback<T, U, V>)eventTable[eventType] + handler;
     }
@@ -232,9 +232,9 @@ static public class Messenger<T, U, V>
     /// </summary>
     static public void RemoveListener(string eventType, Callback<T, U, V> handler)
     {
-        MessengerInternal.OnListenerRemoving(eventType, handler);
+        Messenger.OnListenerRemoving(eventType, handler);
         eventTable[eventType] = (Callback<T, U, V>)eventTable[eventType] - handler;
-        MessengerInternal.OnListenerRemoved(eventType);
+        Messenger.OnListenerRemoved(eventType);
     }
     /// <summary>
     /// Broadcast
@@ -242,7 +242,7 @@ static public class Messenger<T, U, V>
     /// </summary>
     static public void Broadcast(string eventType, T arg1, U arg2, V arg3)
     {
-        Broadcast(eventType, arg1, arg2, arg3, MessengerInternal.DEFAULT_MODE);
+        Broadcast(eventType, arg1, arg2, arg3, Messenger.mode);
     }
     /// <summary>
     /// Broadcast
@@ -250,7 +250,7 @@ static public class Messenger<T, U, V>
     /// </summary>
     static public void Broadcast(string eventType, T arg1, U arg2, V arg3, MessengerMode mode)
     {
-        MessengerInternal.OnBroadcasting(eventType, mode);
+        Messenger.OnBroadcasting(eventType, mode);
         Delegate del;
         if (eventTable.TryGetValue(eventType, out del))
         {
@@ -263,7 +263,7 @@ static public class Messenger<T, U, V>
             }
             else
             {
-                throw MessengerInternal.CreateBroadcastSignatureException(eventType);
+                throw Messenger.CreateBroadcastSignatureException(eventType);
             }
         }
     }
