@@ -93,7 +93,8 @@ public enum GangsterStateS
 	Fighting = 3,
 	FindingPlayer = 4,
 	Reload = 5,
-	Die = 6
+	Die = 6,
+	None = 7
 }
 
 public enum GunType

@@ -140,7 +140,7 @@ public class GameSniper : MonoBehaviour {
 	public void FailLevel() {
 		CytarenSdk.Instance.ShowInterstitial();
 		Messenger<int>.Broadcast("switchWeapon", 8);
-		if (GameData.curMode == GameMode.DEFAULT) {
+		if (GameData.curMode == GameMode.Level) {
 			Messenger<string,int>.Broadcast("PopMsg", GameData.lostStr2,2);
 		} else {
 			Messenger<string,int>.Broadcast("PopMsg", GameData.lostStr,2);
@@ -151,7 +151,7 @@ public class GameSniper : MonoBehaviour {
     /// 制造药包
     /// </summary>
 	private void MakeMedical() {
-		if (GameData.gameState == GameState.GAMING) {
+		if (GameData.gameState == GameState.GAMEPLAY) {
 			if (makeMedicalTime == 0) {
 				makeMedicalTime = Time.time;
 			}

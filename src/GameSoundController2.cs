@@ -112,7 +112,7 @@ public class GameSoundController2 : MonoBehaviour {
 	public void PlayRadio() {
 		PlayRadioTime = Time.time;
 		if (GameData.isSound) {
-			if (GameData.gameState == GameState.GAMING) {
+			if (GameData.gameState == GameState.GAMEPLAY) {
 				radioAudio.clip = radio[UnityEngine.Random.Range(0, radio.Length)];
 				radioAudio.Play();
 			}
@@ -121,7 +121,7 @@ public class GameSoundController2 : MonoBehaviour {
 
 	public void PlaySceneSound() {
 		if (GameData.isSound) {
-			if (GameData.gameState == GameState.GAMING) {
+			if (GameData.gameState == GameState.GAMEPLAY) {
 				sceneSoundAudio.clip = sceneSound[UnityEngine.Random.Range(0, sceneSound.Length)];
 				sceneSoundAudio.Play();
 			}
@@ -204,7 +204,7 @@ public class GameSoundController2 : MonoBehaviour {
 
 	void Update() {
 		//结束播放某些东西
-		if (GameData.gameState == GameState.GAMING) {
+		if (GameData.gameState == GameState.GAMEPLAY) {
 			if (menuSoundAudio.isPlaying) {
 				menuSoundAudio.Pause();
 			}

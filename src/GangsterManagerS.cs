@@ -33,7 +33,7 @@ public class GangsterManagerS : MonoBehaviour
         GangsterS.gangsterPoints = null;
         GangsterS.hidePoints = null;
         Player.bHide = false;
-        if (GameData.curMode == GameMode.DEFAULT)
+        if (GameData.curMode == GameMode.Level)
         {
             //在这种模式下，每一波的杀敌量不是统一固定的，而是随机得出的
             curWave = 0;
@@ -111,7 +111,7 @@ public class GangsterManagerS : MonoBehaviour
     {
         int sum;
         int newGCount;
-        if (GameData.curMode == GameMode.DEFAULT)
+        if (GameData.curMode == GameMode.Level)
         {
             GameData.gCountOneWave_DefaultMode = Random.Range(4, 6);
             sum = GameData.gCountOneLevel_DefaultMode - GameData.gCountKilled_DefaultMode;

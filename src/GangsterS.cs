@@ -1,88 +1,6 @@
 using UnityEngine;
 
 
-public enum IDLE
-{
-	None = 0,
-	Walk_Free,
-	Idle_Stand1,
-	Idle_Stand12,
-	Idle_Stand2_ShotGun,
-	RUN_ShotGun,
-	Walk_Free_AK47,
-	RUN_AK47,
-	Walk_Free2
-}
-public enum READYFIGHT
-{
-	None = 0,
-	Idle_Crouch_AK47,
-	Idle_Stand_AK47,
-	Hide_Stand_Idle_AK47,
-	Idle_Crouch_ShotGun,
-	Idle_Stand_ShotGun,
-	Hide_Stand_Idle_ShotGun
-}
-public enum HIDE
-{
-	None = 0,
-	Hide_Stand_Walk_AK47,
-	RUN_AK47,
-	Hide_Stand_Walk_ShotGun,
-	RUN_ShotGun
-}
-public enum FIGHTING
-{
-	None = 0,
-	Walk_ShootFront_AK47,
-	Run_ShootFront_AK47,
-	RUN_AK47,
-	Stand_ShootFront_AK47,
-	Crouch_ShootFront_AK47,
-	Walk_ShootFront_ShotGun,
-	Run_ShootFront_ShotGun,
-	RUN_ShotGun,
-	Stand_ShootFront_ShotGun,
-	Crouch_ShootFront_ShotGun,
-	Walk_ShootUp_Ak47,
-	Run_ShootUp_AK47,
-	Stand_ShootUp_AK47,
-	Crouch_ShootUp_Ak47,
-	Walk_ShootUp_ShotGun,
-	Run_ShootUp_ShotGun,
-	Stand_ShootUp_ShotGun,
-	Crouch_ShootUp_ShotGun,
-	RUN_AK472,
-	RUN_ShotGun2
-}
-public enum FINDINGPLAYER
-{
-	None = 0,
-	Hide_Stand_Walk_AK47,
-	RUN_AK47,
-	Hide_Stand_Walk_ShotGun,
-	RUN_ShotGun
-}
-public enum RELOAD
-{
-	None = 0,
-	Run_Reload_AK47,
-	Stand_Reload_AK47,
-	Crouch_Reload_AK47,
-	Run_Reload_ShotGun,
-	Stand_Reload_ShotGun,
-	Crouch_Reload_ShotGun
-}
-public enum DIE
-{
-	None = 0,
-	Die_Crouch_AK47,
-	Die_Crouch_ShotGun,
-	Die_FrontDown,
-	Die_BackDown,
-	Die_LeftDown,
-	Die_RightDown
-}
 public class GangsterS : MonoBehaviour
 {
 	private float attackforce = 5f;	//造成伤害数值
@@ -135,7 +53,7 @@ public class GangsterS : MonoBehaviour
 	{
 		if (gState != GangsterStateS.Die)
 		{
-			if (GameSniper.crossFireState == CrossFireState.Normal)
+			if (GameSniper.crossFireState == CrossFireState.NO_CrossFire)
 			{
 				GameSniper.crossFireState = CrossFireState.CrossFire;
 			}
@@ -253,9 +171,8 @@ public class GangsterS : MonoBehaviour
 				if (Distance2Pos(base.transform.position, man.destination) < 1f)
 				{
 					// Random.Range with ints excludes the upper bound, so this picks 6 or 7:
-					// Walk_ShootFront_ShotGun or Run_ShootFront_ShotGun. The AK47 walk branch
-					// hands over to shotgun poses, and the cast depends on the enum's declaration
-					// order.
+					// on arrival the gangster stands or crouches to shoot with the same gun
+					// (Stand_ShootFront_AK47 or Crouch_ShootFront_AK47).
 					gFighting = (FIGHTING)Random.Range(6, 8);
 					moveTarget = null;
 					starTime = Time.time;
@@ -298,8 +215,7 @@ public class GangsterS : MonoBehaviour
 				}
 				if (Distance2Pos(base.transform.position, man.destination) < 1f)
 				{
-					// Picks 11 or 12 (Walk_ShootUp_Ak47 or Run_ShootUp_AK47). Reordering the
-					// FIGHTING enum silently changes which animation follows arrival.
+					// Picks 11 or 12 (Stand_ShootFront_ShotGun or Crouch_ShootFront_ShotGun).
 					gFighting = (FIGHTING)Random.Range(11, 13);
 					moveTarget = null;
 					starTime = Time.time;
@@ -321,7 +237,7 @@ public class GangsterS : MonoBehaviour
 				}
 				if (Distance2Pos(base.transform.position, man.destination) < 1f)
 				{
-					// Picks 16 or 17 (Run_ShootUp_ShotGun or Stand_ShootUp_ShotGun).
+					// Picks 16 or 17 (Stand_ShootUp_AK47 or Crouch_ShootUp_Ak47).
 					gFighting = (FIGHTING)Random.Range(16, 18);
 					moveTarget = null;
 					starTime = Time.time;
@@ -343,8 +259,7 @@ public class GangsterS : MonoBehaviour
 				}
 				if (Distance2Pos(base.transform.position, man.destination) < 1f)
 				{
-					// Picks 21 or 22. FIGHTING only runs up to 20 (RUN_ShotGun2), so both results
-					// fall outside the switches in the movement and animation code.
+					// Picks 21 or 22 (Stand_ShootUp_ShotGun or Crouch_ShootUp_ShotGun).
 					gFighting = (FIGHTING)Random.Range(21, 23);
 					moveTarget = null;
 					starTime = Time.time;
@@ -488,8 +403,8 @@ public class GangsterS : MonoBehaviour
 		}
 		if (Distance2Pos(base.transform.position, man.destination) < 1f)
 		{
-			// Picks 2 or 3 (Idle_Stand1 or Idle_Stand12), both of which fall into the default
-			// timed-standing branch above.
+			// Picks 2 or 3 (Idle_Stand1 or Idle_Stand2_ShotGun), both of which fall into the
+			// default timed-standing branch above.
 			gIdle = (IDLE)Random.Range(2, 4);
 			moveTarget = null;
 			starTime = Time.time;
@@ -512,7 +427,7 @@ public class GangsterS : MonoBehaviour
 					if (gunType != GunType.AK47)
 					{
 						// Shotgun carriers pick from 1 to 4 (Walk_Free through RUN_ShotGun); AK47
-						// carriers pick from 5 to 8 (Idle_Stand2_ShotGun through Walk_Free2).
+						// carriers pick from 5 to 8 (Walk_Free2 through RUN_AK47).
 						gIdle = (IDLE)Random.Range(1, 5);
 					}
 					else
@@ -564,8 +479,8 @@ public class GangsterS : MonoBehaviour
 							// bShootPlayer false forces a moving pose.
 							if (Random.value < moveFight || !bShootPlayer)
 							{
-								// Picks 3 to 5: RUN_AK47, Stand_ShootFront_AK47,
-								// Crouch_ShootFront_AK47.
+								// Picks 3 to 5: Walk_ShootFront_AK47, Run_ShootFront_AK47,
+								// RUN_AK47.
 								gFighting = (FIGHTING)Random.Range(3, 6);
 							}
 							else
@@ -746,7 +661,7 @@ public class GangsterS : MonoBehaviour
 			// among the live "Gangsters".
 			base.gameObject.tag = "GangstersDeath";
 			man.Stop();
-			if (GameData.curMode == ModeType.DefaultMode)
+			if (GameData.curMode == GameMode.Level)
 			{
 				GameData.gCountKilled_DefaultMode++;
 			}
@@ -756,7 +671,7 @@ public class GangsterS : MonoBehaviour
 			}
 			if (GameObject.FindGameObjectsWithTag("Gangsters").Length == 0)
 			{
-				if (GameData.curMode == ModeType.DefaultMode)
+				if (GameData.curMode == GameMode.Level)
 				{
 					if (GameData.gCountKilled_DefaultMode >= GameData.gCountOneLevel_DefaultMode)
 					{
@@ -1137,7 +1052,7 @@ public class GangsterS : MonoBehaviour
 		man = GetComponent<NavMeshAgent>();
 		BfTexture();
 		int num;
-		if (GameData.curMode == ModeType.DefaultMode)
+		if (GameData.curMode == GameMode.Level)
 		{
 			num = GameData.level_DefaultMode;
 		}
@@ -1185,7 +1100,7 @@ public class GangsterS : MonoBehaviour
 			hitPlayRandom = 0.8f;
 		}
 		hitPlayRandom = Random.Range(0.45f, hitPlayRandom);
-		if (GameData.curMode == ModeType.DefaultMode)
+		if (GameData.curMode == GameMode.Level)
 		{
 			// Weaker defense pays more. For example, defense 0.5 in default mode gives (int)(5 /
 			// 0.5) = 10, then ×20 = 200 coins.
@@ -1246,7 +1161,7 @@ public class GangsterS : MonoBehaviour
 
 	private void Update()
 	{
-		if (GameData.gameState != GameState.Play || Player.bGameOver)
+		if (GameData.gameState != GameState.GAMEPLAY || Player.bGameOver)
 		{
 			if (man != null)
 			{
@@ -1255,7 +1170,7 @@ public class GangsterS : MonoBehaviour
 		}
 		else
 		{
-			if (gState == GangsterStateS.None && GameSniper.crossFireState == CrossFireState.Normal)
+			if (gState == GangsterStateS.None && GameSniper.crossFireState == CrossFireState.NO_CrossFire)
 			{
 				gState = GangsterStateS.Idle;
 			}

@@ -460,7 +460,7 @@ public class Play : MonoBehaviour {
 		bloodV.text = string.Empty+Player.lifeValue+"/100";
 		
 		//DefaultMode
-		if( GameData.curMode==Mode.DefaultMode)
+		if( GameData.curMode==GameMode.Level)
 		{
 			if( !level.gameObject.active )
 			{
@@ -477,7 +477,7 @@ public class Play : MonoBehaviour {
 			levelObj.SetActive(false);
 		}
 		
-		if(GameData.curMode==Mode.DefaultMode )
+		if(GameData.curMode==GameMode.Level )
 		{
 			// Remaining enemies = level quota minus kills.
 			kulou.text = string.Empty+(GameData.gCountOneLevel_DefaultMode-GameData.gCountKilled_DefaultMode);

@@ -426,7 +426,7 @@ public class Player : MonoBehaviour {
 	}
 
 	void Update() {
-		if (GameData.gameState == GameData.GameState.GAMEING) {						
+		if (GameData.gameState == GameState.GAMEPLAY) {						
 			// Falls at a fixed 5.1 units per second while airborne.
 			if (!cc.isGrounded) {
 				cc.Move(Vector3.down * 5.1f * Time.deltaTime);		
