@@ -85,6 +85,7 @@ public class CameraController : MonoBehaviour
 
     void updateRotate(Vector2 deltaPos)
     {
+        setSensitivity(GameData.sensitivityValue);
         Vector2 fingerDelta;
         if (useInchSensitivity)
         {
@@ -144,6 +145,7 @@ public class CameraController : MonoBehaviour
 
     void Start ()
     {
+        animGunShake = cameraHolder.animation["camera_shake"];
     }
 
     void LateUpdate()

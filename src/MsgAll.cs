@@ -27,6 +27,7 @@ public class MsgAll : MonoBehaviour {
 	void Start () {
 		Messenger<string,int>.AddListener("ShowMsgAll", 
 		                                  new Callback<string,int>(ShowMsgAll));
+		Messenger<string>.AddListener("ClickMsgAllBtn", delegate(string btn) { CloseOnClick(); });
 	}
 	
 	// Update is called once per frame

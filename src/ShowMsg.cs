@@ -9,7 +9,7 @@ public class ShowMsg : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		Messenger.AddListener("closeShowMsg", CloseButtonOnClick);
 	}
 	
 	// Update is called once per frame
