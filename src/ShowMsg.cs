@@ -54,7 +54,7 @@ public class ShowMsg : MonoBehaviour {
 			// changes nothing.
 			if(GameData.coinCount - 5000 >= 0)
 			{
-				GameData.coinCount -= 5000;
+				GameData.saveCoinCount(GameData.coinCount - 5000);
 				GameData.saveMapBActivate(1, true);
 				Messenger.Broadcast("closeShowMsg");
 				Messenger<string>.Broadcast("showMsg", GameData.unlockSuccessStr);
@@ -68,7 +68,7 @@ public class ShowMsg : MonoBehaviour {
 		{
 			if(GameData.coinCount - 8000 >= 0)
 			{
-				GameData.coinCount -= 8000;
+				GameData.saveCoinCount(GameData.coinCount - 8000);
 				GameData.saveMapBActivate(2, true);
 				Messenger.Broadcast("closeShowMsg");
 				Messenger<string>.Broadcast("showMsg", GameData.unlockSuccessStr);
