@@ -182,6 +182,7 @@ public static class Scenes
 		// The GameSniper object.
 		GameObject sniper = Make("GameSniper");
 		GameSniper gs = Add<GameSniper>(sniper);
+		gs.playerControllerRotation = Quaternion.identity;
 		gs.medical = medkit.transform;
 		gs.weapons = weapons;
 		gs.skybox1 = new Material { name = "skybox1" };
