@@ -90,8 +90,9 @@ public static class Scenes
 		camera.cameraHolder = Make("CameraHolder", rig).transform;
 		Add<Animation>(camera.cameraHolder.gameObject);
 		camera.setSensitivity(0.5f);
-		At("CameraSight", rig, 0, 0.6f, 0);
-		At("CameraMain", rig, 0, 0.6f, 0);
+		// The scope's and the open sight's poses turn with the view, so scoping keeps the aim.
+		At("CameraSight", cam, 0, 0, 0);
+		At("CameraMain", cam, 0, 0, 0);
 		Make("_Player", playerObj);
 
 		GameObject uiCam = At("UICamera", null, 0, 150, -10);

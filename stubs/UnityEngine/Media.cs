@@ -18,7 +18,7 @@ namespace UnityEngine
 		public float weight = 1f;
 		public WrapMode wrapMode = WrapMode.Default;
 
-		bool Loops
+		internal bool Loops
 		{
 			get
 			{
@@ -40,7 +40,8 @@ namespace UnityEngine
 			set { if (value && !playing) startTime = Time.time; on = value; }
 		}
 
-		internal bool playing { get { return on && (Loops || time < ClipLength); } }
+		/// <summary>A clip that does not loop stops at the engine's animation step after its length (Animation.Tick).</summary>
+		internal bool playing { get { return on; } }
 	}
 
 	public class Animation : Behaviour
@@ -81,6 +82,12 @@ namespace UnityEngine
 		}
 
 		public void Stop() { foreach (var s in states.Values) s.on = false; }
+
+		/// <summary>The engine's animation step, after the scripts' Update: clips past their length stop, so scripts see it the next frame.</summary>
+		internal override void Tick(float dt)
+		{
+			foreach (var s in states.Values) if (s.on && !s.Loops && s.time >= AnimationState.ClipLength) s.on = false;
+		}
 	}
 
 	public struct Keyframe
