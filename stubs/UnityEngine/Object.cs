@@ -82,7 +82,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -247,8 +246,6 @@ namespace UnityEngine
 			Host.Step(p);
 			return new Coroutine();
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component
@@ -288,8 +285,6 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public void Translate(Vector3 translation) { position = position + rotation * translation; }
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 	}
 
 	/// <summary>

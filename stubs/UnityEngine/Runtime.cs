@@ -32,7 +32,7 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape, W, A, S, D, Space }
+	public enum KeyCode { None, Escape, W, A, S, D }
 
 	/// <summary>The host sets what is held this frame; "down" lasts one frame.</summary>
 	public static class Input
