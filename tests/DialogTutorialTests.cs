@@ -5,22 +5,11 @@ public class DialogTutorialTests
 {
 	static bool On(string name) { return GameObject.Find(name) != null; }
 
-	static Commands Round()
-	{
-		Commands game = Fresh.Start();
-		GameData.bDesc = false;
-		game.Run("tap MenuSniper MapOnClick Map1");
-		game.Run("tap MsgAll CloseOnClick");
-		game.Run("tap Store PlayOnClick");
-		game.Wait(5);
-		return game;
-	}
-
 	[Fact]
 	public void TheStorePromptInARoundCancelsBackIntoItOrClearsItForTheCoinStore()
 	{
 		if (Fresh.Elsewhere()) return;
-		Commands game = Round();
+		Commands game = Round.Start();
 		GameData.saveCoinCount(0);
 		game.Run("tap Play BulletOnClick");
 		Assert.Contains("state: GAMEDLG", game.Look());
