@@ -59,6 +59,11 @@ public class GangsterS : MonoBehaviour
 			}
 			if (gState != GangsterStateS.Fighting && Random.value > 0.5f)
 			{
+				// A gangster already counted as a fighter (reloading or searching) takes no new slot.
+				if (gState != GangsterStateS.Reload && gState != GangsterStateS.FindingPlayer)
+				{
+					hasFightingGCount++;
+				}
 				gState = GangsterStateS.Fighting;
 			}
 			Killed(bHitHead);
@@ -81,16 +86,16 @@ public class GangsterS : MonoBehaviour
 		if (GameSniper.crossFireState == CrossFireState.CrossFire)
 		{
 			// fightingGCount is a static cap shared by all gangsters. Once the cap is reached,
-			// gangsters that are still in None state are sent to hide instead.
+			// gangsters that are still in None or Idle state are sent to hide instead.
 			if (hasFightingGCount < fightingGCount)
 			{
-				if (gState == GangsterStateS.None || gState == GangsterStateS.ReadyFight)
+				if (gState == GangsterStateS.None || gState == GangsterStateS.Idle || gState == GangsterStateS.ReadyFight)
 				{
 					gState = GangsterStateS.Fighting;
 					hasFightingGCount++;
 				}
 			}
-			else if (gState == GangsterStateS.None)
+			else if (gState == GangsterStateS.None || gState == GangsterStateS.Idle)
 			{
 				gState = GangsterStateS.Hide;
 			}
@@ -634,7 +639,7 @@ public class GangsterS : MonoBehaviour
 			gBlood = 0f;
 			// The static slot counters must be released here, or the fighting cap in DoAI would
 			// stay filled by dead gangsters.
-			if (gState == GangsterStateS.Fighting || gState == GangsterStateS.Reload)
+			if (gState == GangsterStateS.Fighting || gState == GangsterStateS.Reload || gState == GangsterStateS.FindingPlayer)
 			{
 				hasFightingGCount--;
 			}
@@ -937,8 +942,8 @@ public class GangsterS : MonoBehaviour
 	{
 		if (gState != GangsterStateS.Die)
 		{
-			// The clip always refills to 20, even for a shotgun that started with 12.
-			bulletsPerClip = 20f;
+			// The clip refills to the gun's size: 20 for an AK47, 12 for a shotgun.
+			bulletsPerClip = (gunType == GunType.AK47) ? 20f : 12f;
 			gState = GangsterStateS.Fighting;
 		}
 	}
@@ -975,7 +980,10 @@ public class GangsterS : MonoBehaviour
 			{
 				return;
 			}
-			FindPlayer();
+			if (!FindPlayer())
+			{
+				return;
+			}
 			fireEffect.transform.position = shootPos.position;
 			fireEffect.transform.rotation = shootPos.rotation;
 			fireEffectParticleSystem.Play();

@@ -18,6 +18,9 @@ public class GangsterTests
 		game.Wait(2);
 		Assert.Equal(wave.Length, In(GangsterStateS.Idle).Length);
 		Assert.False(wave.Select(g => g.transform.position).SequenceEqual(at));
+		Round.Shoot(game, wave[0], Round.Body);
+		Assert.Empty(In(GangsterStateS.Idle));
+		Assert.Single(In(GangsterStateS.Fighting).Concat(In(GangsterStateS.FindingPlayer)));
 		for (int i = 0; i < wave.Length; i++) Round.Shoot(game, wave[i], Round.Head, 10 - i);
 		Assert.Contains("EnemiesLeft: " + (8 - wave.Length), game.Look());
 		game.Wait(4);
@@ -30,8 +33,12 @@ public class GangsterTests
 		game.Wait(0.3f);
 		Assert.Contains("reload", Round.Get<string>(fighter.GetComponent<GangsterAnimS>(), "preAimName"));
 		Assert.True(Round.Until(game, () => fighter.gState != GangsterStateS.Reload, 3));
-		Assert.Equal(20f, Round.Get<float>(fighter, "bulletsPerClip"));
+		Assert.Equal(fighter.ak47Obj.activeSelf ? 20f : 12f, Round.Get<float>(fighter, "bulletsPerClip"));
 		fighter.ApplyDamage(true);
+		game.Wait(0.1f);
+		GangsterS next = Assert.Single(In(GangsterStateS.Fighting));
+		next.gState = GangsterStateS.FindingPlayer;
+		next.Killed(true);
 		game.Wait(0.1f);
 		Assert.Single(In(GangsterStateS.Fighting));
 	}
@@ -56,6 +63,10 @@ public class GangsterTests
 			string[] pose = f.gFighting.ToString().Split('_');
 			Assert.Equal(pose[0].ToLower() + "_" + pose[1].ToLower() + "_" + pose[2], Round.Get<string>(f.GetComponent<GangsterAnimS>(), "preAimName"));
 		}
+		GameData.bLookDownMap = true;
+		foreach (GangsterS f in g) { f.gState = GangsterStateS.Fighting; f.gFighting = FIGHTING.None; }
+		game.Wait(0.5f);
+		foreach (GangsterS f in g) Assert.InRange((int)f.gFighting, f.ak47Obj.activeSelf ? 13 : 18, f.ak47Obj.activeSelf ? 17 : 22);
 	}
 
 	[Fact]
@@ -72,7 +83,9 @@ public class GangsterTests
 		GameObject wall = new GameObject("Crate");
 		wall.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.5f);
 		wall.transform.position = new Vector3(0, 1, 5);
+		float clip = Round.Get<float>(g, "bulletsPerClip");
 		Assert.True(Round.Until(game, () => g.gState == GangsterStateS.FindingPlayer, 5));
+		Assert.Equal(clip, Round.Get<float>(g, "bulletsPerClip"));
 		int life = Player.lifeValue;
 		game.Wait(5);
 		Assert.Equal(life, Player.lifeValue);
