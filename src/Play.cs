@@ -54,8 +54,8 @@ public class Play : MonoBehaviour {
 		Messenger.AddListener("DoClear", new Callback(DoClear));
 		
 		preCameraFovSV = cameraFovS.value;
-		// Maps slider 0..1 linearly onto fovmin..fovmax.
-		GameData.fov = cameraFovS.value*(GameData.fovmax-GameData.fovmin)+GameData.fovmin;
+		// Maps slider 0..1 onto fovmax..fovmin, inverted as in DoCameraFovS.
+		GameData.fov = (1-cameraFovS.value)*(GameData.fovmax-GameData.fovmin)+GameData.fovmin;
 	}
 	
 	public void FireOnClick()
@@ -113,6 +113,7 @@ public class Play : MonoBehaviour {
 	public void BombOnClick()
 	{
 		Messenger<int>.Broadcast("switchWeapon",7);
+		bInit = false;
 		updatePlayData();
 		Messenger.Broadcast("buttonClick");
 		

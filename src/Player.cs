@@ -315,13 +315,13 @@ public class Player : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns true when the press was consumed, either by starting a reload or by reporting no
-	/// spare clips. qz (button) refuses only a full magazine. Otherwise it acts only on an empty
-	/// one, so shoot turns a fire press on an empty magazine into a reload.
+	/// Returns true when the press was consumed, by a reload under way, by starting a reload or by
+	/// reporting no spare clips. qz (button) refuses only a full magazine. Otherwise it acts only on
+	/// an empty one, so shoot turns a fire press on an empty magazine into a reload.
 	/// </summary>
 	bool ReloadGun(bool qz) {
 		if (bReload) {
-			return false;
+			return true;
 		}
 		if (!qz && GameData.gunBullets[GameData.curSelectedGun] != 0)
 		{

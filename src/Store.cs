@@ -707,6 +707,7 @@ public class Store : MonoBehaviour
 		}
 		else
 		{
+			bullet.SetActive(true);
 			bomb.SetActive(false);
 		}
 		unlockAllGunsLabel.SetActive(false);

@@ -73,6 +73,7 @@ public class MenuStoreTests
 		game.Run("tap Store PreOnClick");
 		Assert.Equal(3, store.weaponsPageIndex);
 		game.Run("tap Store NextOnClick");
+		Assert.True(store.bullet.activeSelf);
 		game.Run("tap Store NextOnClick");
 		Assert.Contains("BuyAndUseGun1: $2500 Buy", game.Look());
 		game.Run("tap Store BuyGun1OnClick");

@@ -75,7 +75,7 @@ public class RoundTests
 		if (Fresh.Elsewhere()) return;
 		Commands game = Round.Start();
 		game.Run("tap Play SightOnClick");
-		Assert.Contains("fov 20.0", game.Look());
+		Assert.Contains("fov 57.0", game.Look());
 		game.Run("slide Zoom 0.5");
 		Assert.True(GameObject.Find("Sight") != null && GameObject.Find("Zoom") != null && GameObject.Find("Switch") == null);
 		GangsterS g = Round.Alive()[0];
@@ -171,6 +171,9 @@ public class RoundTests
 	{
 		if (Fresh.Elsewhere()) return;
 		Commands game = Round.Start();
+		game.Run("tap Play BombOnClick");
+		Assert.True(GameObject.Find("HudGun7") != null && GameObject.Find("HudGun0") == null);
+		game.Run("tap Play SwitchOnClick");
 		foreach (int gun in new[] { 6, 7, 0, 6, 7 })
 		{
 			game.Run("tap Play SwitchOnClick");
