@@ -19,10 +19,10 @@ static public partial class Messenger
     {
         // OnListenerAdding runs first, presumably so eventTable has an entry for the key;
         // otherwise the indexer read below would throw KeyNotFoundException.
-        Messenger.OnListenerAdding(eventType, handler);
+        OnListenerAdding(eventType, handler);
         // Delegate + adds the handler to the chain. Adding the same handler twice makes it run
         // twice.
-        Messenger.eventTable[eventType] = (Callback)Messenger.eventTable[eventType] + handler;
+        eventTable[eventType] = (Callback)eventTable[eventType] + handler;
     }
     /// <summary>
     /// RemoveListener
@@ -30,11 +30,11 @@ static public partial class Messenger
     /// </summary>
     static public void RemoveListener(string eventType, Callback handler)
     {
-        Messenger.OnListenerRemoving(eventType, handler);
+        OnListenerRemoving(eventType, handler);
         // Delegate - removes the last matching occurrence. OnListenerRemoved then runs to handle a
         // key left empty.
-        Messenger.eventTable[eventType] = (Callback)Messenger.eventTable[eventType] - handler;
-        Messenger.OnListenerRemoved(eventType);
+        eventTable[eventType] = (Callback)eventTable[eventType] - handler;
+        OnListenerRemoved(eventType);
     }
     /// <summary>
     /// Broadcast
@@ -42,7 +42,7 @@ static public partial class Messenger
     /// </summary>
     static public void Broadcast(string eventType)
     {
-        Broadcast(eventType, Messenger.mode);
+        Broadcast(eventType, mode);
     }
     /// <summary>
     /// Broadcast
@@ -50,11 +50,11 @@ static public partial class Messenger
     /// </summary>
     static public void Broadcast(string eventType, MessengerMode mode)
     {
-        Messenger.OnBroadcasting(eventType, mode);
+        OnBroadcasting(eventType, mode);
         Delegate del;
         // A key that was never registered is silently ignored. OnBroadcasting receives the mode
         // and may act on a missing key first.
-        if (Messenger.eventTable.TryGetValue(eventType, out del))
+        if (eventTable.TryGetValue(eventType, out del))
         {
             // A key registered with a different argument list fails this cast and throws instead
             // of being skipped.
@@ -67,7 +67,7 @@ static public partial class Messenger
             }
             else
             {
-                throw Messenger.CreateBroadcastSignatureException(eventType);
+                throw CreateBroadcastSignatureException(eventType);
             }
         }
     }
