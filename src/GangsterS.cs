@@ -123,18 +123,18 @@ public class GangsterS : MonoBehaviour
 		// A null entry leaves moveTarget null.
 		if (moveTarget == null)
 		{
-			GameObject gameObject;
+			GameObject point;
 			if (Random.value > 0.5f)
 			{
-				gameObject = gangsterPoints[Random.Range(0, gangsterPoints.Length)];
+				point = gangsterPoints[Random.Range(0, gangsterPoints.Length)];
 			}
 			else
 			{
-				gameObject = hidePoints[Random.Range(0, hidePoints.Length)];
+				point = hidePoints[Random.Range(0, hidePoints.Length)];
 			}
-			if (gameObject != null)
+			if (point != null)
 			{
-				moveTarget = gameObject.transform;
+				moveTarget = point.transform;
 			}
 		}
 		switch (gState)
@@ -583,7 +583,7 @@ public class GangsterS : MonoBehaviour
 					// Picks 1 to 6, covering every DIE value. The animation is sent once, because
 					// gDie no longer being None blocks any replay.
 					gDie = (DIE)Random.Range(1, 7);
-					PlayDie2();
+					PlayDie();
 				}
 				break;
 		}
@@ -721,7 +721,7 @@ public class GangsterS : MonoBehaviour
 		Messenger.Broadcast("PlayNextLevelSound");
 	}
 
-	private void PlayDie2()
+	private void PlayDie()
 	{
 		switch (gDie)
 		{
@@ -1048,7 +1048,7 @@ public class GangsterS : MonoBehaviour
 			shootPos = shotGunShootPos;
 		}
 		// The point arrays are static, so they are filled once and shared by all gangsters.
-		// ResetGangster does not clear them, so a new map still uses the earlier map's points.
+		// GangsterManagerS.makeGangsters clears them, so each round finds its own map's points.
 		if (gangsterPoints == null)
 		{
 			gangsterPoints = GameObject.FindGameObjectsWithTag("GangstersPoint" + GameData.curMap);
@@ -1059,34 +1059,34 @@ public class GangsterS : MonoBehaviour
 		}
 		man = GetComponent<NavMeshAgent>();
 		BfTexture();
-		int num;
+		int level;
 		if (GameData.curMode == GameMode.Level)
 		{
-			num = GameData.level_DefaultMode;
+			level = GameData.level_DefaultMode;
 		}
 		else
 		{
-			num = (int)GameData.terroristsIntelligent;
+			level = GameData.terroristsIntelligent;
 		}
 		// Level scaling lowers the minimum defense by 0.05 per level, with a floor of 0.2. For
 		// example, level 6 gives a defense between 0.7 and 1.1. A lower defense means more damage
 		// is taken.
-		float num2 = 1f - (float)num * 0.05f;
-		if (num2 < 0.2f)
+		float minDefense = 1f - level * 0.05f;
+		if (minDefense < 0.2f)
 		{
-			num2 = 0.2f;
+			minDefense = 0.2f;
 		}
-		defense = Random.Range(num2, 1.1f);
+		defense = Random.Range(minDefense, 1.1f);
 		// At level 5 the upper limit is 0.2, so moveFight is rolled between 0.1 and 0.2. The limit
 		// caps at 0.5 from level 20.
-		moveFight = (float)num * 0.02f + 0.1f;
+		moveFight = level * 0.02f + 0.1f;
 		if (moveFight > 0.5f)
 		{
 			moveFight = 0.5f;
 		}
 		moveFight = Random.Range(0.1f, moveFight);
 		// The ceiling is 0.8, which is reached from level 14.
-		moveToMoveFight = (float)num * 0.05f + 0.1f;
+		moveToMoveFight = level * 0.05f + 0.1f;
 		if (moveToMoveFight >= 0.8f)
 		{
 			moveToMoveFight = 0.8f;
@@ -1094,7 +1094,7 @@ public class GangsterS : MonoBehaviour
 		moveToMoveFight = Random.Range(0.1f, moveToMoveFight);
 		// At level 10 the upper limit is 7, so the damage per hit is rolled between 5 and 7. The
 		// 45 cap is reached at level 200.
-		attackforce = (float)num * 0.2f + 5f;
+		attackforce = level * 0.2f + 5f;
 		if (attackforce > 45f)
 		{
 			attackforce = 45f;
@@ -1102,7 +1102,7 @@ public class GangsterS : MonoBehaviour
 		attackforce = Random.Range(5f, attackforce);
 		// The chance of hitting grows by 0.015 per level up to 0.8. For example, level 10 gives a
 		// chance rolled between 0.45 and 0.6.
-		hitPlayRandom = 0.45f + (float)num * 0.015f;
+		hitPlayRandom = 0.45f + level * 0.015f;
 		if (hitPlayRandom > 0.8f)
 		{
 			hitPlayRandom = 0.8f;
@@ -1127,9 +1127,9 @@ public class GangsterS : MonoBehaviour
 		{
 			towardPlayer = GameObject.Find("towardto").transform;
 		}
-		var quaternion = Quaternion.LookRotation(towardPlayer.position - base.transform.position, Vector3.up);
+		var lookRotation = Quaternion.LookRotation(towardPlayer.position - base.transform.position, Vector3.up);
 		var eulerAngles = base.transform.rotation.eulerAngles;
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, quaternion, Time.deltaTime * 5f);
+		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, lookRotation, Time.deltaTime * 5f);
 		// The yaw change in this frame's turn step. A change of 0.1° or less means the gangster is
 		// already facing the player.
 		eulerAngles -= base.transform.rotation.eulerAngles;
@@ -1158,9 +1158,9 @@ public class GangsterS : MonoBehaviour
 		{
 			towardPlayer = GameObject.Find("towardto").transform;
 		}
-		var quaternion = Quaternion.LookRotation(towardPlayer.position - base.transform.position, Vector3.up);
+		var lookRotation = Quaternion.LookRotation(towardPlayer.position - base.transform.position, Vector3.up);
 		var eulerAngles = base.transform.rotation.eulerAngles;
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, quaternion, Time.deltaTime * 5f);
+		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, lookRotation, Time.deltaTime * 5f);
 		eulerAngles -= base.transform.rotation.eulerAngles;
 		// True while the gangster is still turning. DoHide waits for this to be false before
 		// switching to ReadyFight.
