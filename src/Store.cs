@@ -152,27 +152,26 @@ public class Store : MonoBehaviour
 	{
 		try
 		{
-			int num = int.Parse(mCount.label.text);
-			if (num <= 0)
+			int count = int.Parse(mCount.label.text);
+			if (count <= 0)
 			{
 				Messenger.Broadcast<string>("showMsg", GameData.greaterZero);
 				return;
 			}
-			int num2 = num * GameData.medicalPrice;
-			if (num2 > GameData.coinCount)
+			int cost = count * GameData.medicalPrice;
+			if (cost > GameData.coinCount)
 			{
 				Messenger.Broadcast<string>("showMsg", GameData.noCoins);
 				Messenger.Broadcast<string, int>("PopMsg", GameData.noCoinsToShop, 4);
 			}
 			else
 			{
-				GameData.saveCoinCount(GameData.coinCount - num2);
-				GameData.saveMedical(GameData.medicalCount + num);
-				string arg = GameData.buySuccess.Replace("$", string.Empty + num2);
-				Messenger.Broadcast<string>("showMsg", arg);
+				GameData.saveCoinCount(GameData.coinCount - cost);
+				GameData.saveMedical(GameData.medicalCount + count);
+				Messenger.Broadcast<string>("showMsg", GameData.buySuccess.Replace("$", string.Empty + cost));
 				updateStoreData();
 			}
-			mNeedCoins.text = string.Empty + num2;
+			mNeedCoins.text = string.Empty + cost;
 		}
 		catch (System.Exception)
 		{
@@ -186,14 +185,14 @@ public class Store : MonoBehaviour
 		Messenger.Broadcast("buttonClick");
 		try
 		{
-			int num = int.Parse(mCount.label.text);
-			if (num <= 0)
+			int count = int.Parse(mCount.label.text);
+			if (count <= 0)
 			{
 				Messenger.Broadcast<string>("showMsg", GameData.greaterZero);
 				return;
 			}
-			mCount.label.text = string.Empty + (num - 1);
-			mNeedCoins.text = string.Empty + (num - 1) * GameData.medicalPrice;
+			mCount.label.text = string.Empty + (count - 1);
+			mNeedCoins.text = string.Empty + (count - 1) * GameData.medicalPrice;
 		}
 		catch (System.Exception)
 		{
@@ -205,9 +204,9 @@ public class Store : MonoBehaviour
 	{
 		try
 		{
-			int num = int.Parse(mCount.label.text);
-			mCount.label.text = string.Empty + (num + 1);
-			mNeedCoins.text = string.Empty + (num + 1) * GameData.medicalPrice;
+			int count = int.Parse(mCount.label.text);
+			mCount.label.text = string.Empty + (count + 1);
+			mNeedCoins.text = string.Empty + (count + 1) * GameData.medicalPrice;
 		}
 		catch (System.Exception)
 		{
@@ -221,9 +220,7 @@ public class Store : MonoBehaviour
 		Messenger.Broadcast("buttonClick");
 		if (GameData.gCount_CustomMode < GameData.gangsterMaxCount)
 		{
-			int gCount_CustomMode = GameData.gCount_CustomMode + 1;
-			GameData.gCount_CustomMode = gCount_CustomMode;
-			GameData.saveGCount(gCount_CustomMode);
+			GameData.saveGCount(++GameData.gCount_CustomMode);
 			gCount.text = string.Empty + GameData.gCount_CustomMode;
 		}
 	}
@@ -233,9 +230,7 @@ public class Store : MonoBehaviour
 		Messenger.Broadcast("buttonClick");
 		if (GameData.gCount_CustomMode > GameData.gangsterMinCount)
 		{
-			int gCount_CustomMode = GameData.gCount_CustomMode - 1;
-			GameData.gCount_CustomMode = gCount_CustomMode;
-			GameData.saveGCount(gCount_CustomMode);
+			GameData.saveGCount(--GameData.gCount_CustomMode);
 			gCount.text = string.Empty + GameData.gCount_CustomMode;
 		}
 	}
@@ -254,18 +249,16 @@ public class Store : MonoBehaviour
 		}
 		if (GameData.curMode == GameMode.Custom)
 		{
-			GameObject[] array = customObjs;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject obj in customObjs)
 			{
-				gameObject.SetActive(true);
+				obj.SetActive(true);
 			}
 		}
 		else
 		{
-			GameObject[] array2 = customObjs;
-			foreach (GameObject gameObject2 in array2)
+			foreach (GameObject obj in customObjs)
 			{
-				gameObject2.SetActive(false);
+				obj.SetActive(false);
 			}
 		}
 		Messenger.Broadcast("buttonClick");
@@ -275,13 +268,13 @@ public class Store : MonoBehaviour
 	{
 		try
 		{
-			int num = int.Parse(buyBulletCount.label.text);
-			if (num <= 0)
+			int count = int.Parse(buyBulletCount.label.text);
+			if (count <= 0)
 			{
 				Messenger.Broadcast<string>("showMsg", GameData.greaterZero);
 				return;
 			}
-			buyBulletCount.label.text = string.Empty + (num - 1);
+			buyBulletCount.label.text = string.Empty + (count - 1);
 			showBuyBullets();
 		}
 		catch (System.Exception)
@@ -295,24 +288,23 @@ public class Store : MonoBehaviour
 	{
 		try
 		{
-			int num = int.Parse(buyBulletCount.label.text);
-			if (num <= 0)
+			int count = int.Parse(buyBulletCount.label.text);
+			if (count <= 0)
 			{
 				Messenger.Broadcast<string>("showMsg", GameData.greaterZero);
 				return;
 			}
-			int num2 = num * GameData.gunsBulletsPrice[buyBulletsIndex];
-			if (num2 > GameData.coinCount)
+			int cost = count * GameData.gunsBulletsPrice[buyBulletsIndex];
+			if (cost > GameData.coinCount)
 			{
 				Messenger.Broadcast<string>("showMsg", GameData.noCoins);
 				Messenger.Broadcast<string, int>("PopMsg", GameData.noCoinsToShop, 4);
 			}
 			else
 			{
-				GameData.saveCoinCount(GameData.coinCount - num2);
-				GameData.saveGunBulletsClip(buyBulletsIndex, GameData.gunsBulletsClip[buyBulletsIndex] + num);
-				string arg = GameData.buySuccess.Replace("$", string.Empty + num2);
-				Messenger.Broadcast<string>("showMsg", arg);
+				GameData.saveCoinCount(GameData.coinCount - cost);
+				GameData.saveGunBulletsClip(buyBulletsIndex, GameData.gunsBulletsClip[buyBulletsIndex] + count);
+				Messenger.Broadcast<string>("showMsg", GameData.buySuccess.Replace("$", string.Empty + cost));
 				updateStoreData();
 			}
 			showBuyBullets();
@@ -503,8 +495,7 @@ public class Store : MonoBehaviour
 		}
 		GameData.saveCoinCount(GameData.coinCount - GameData.gunsPrice[gunIndex]);
 		GameData.saveGunBActivate(gunIndex, true);
-		string arg = GameData.buySuccess.Replace("$", string.Empty + GameData.gunsPrice[gunIndex]);
-		Messenger.Broadcast<string>("showMsg", arg);
+		Messenger.Broadcast<string>("showMsg", GameData.buySuccess.Replace("$", string.Empty + GameData.gunsPrice[gunIndex]));
 		switchStore(preGameState);
 	}
 
@@ -515,11 +506,9 @@ public class Store : MonoBehaviour
 
 	private void CreateMap(int index)
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("MAP");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject map in GameObject.FindGameObjectsWithTag("MAP"))
 		{
-			Object.DestroyObject(gameObject.gameObject);
+			Object.DestroyObject(map);
 		}
 		Object.Instantiate(maps[index]);
 	}
@@ -584,26 +573,15 @@ public class Store : MonoBehaviour
 
 	private void showBuyBullets()
 	{
-		string[] obj = new string[4]
-		{
-			GameData.guns[buyBulletsIndex],
-			" ",
-			null,
-			null
-		};
-		string text = ((buyBulletsIndex != 7) ? GameData.bulletPriceStr : GameData.priceStr);
-		obj[2] = text;
-		obj[3] = string.Empty + GameData.gunsBulletsPrice[buyBulletsIndex];
-		gunBulletPrice.text = string.Concat(obj);
+		gunBulletPrice.text = GameData.guns[buyBulletsIndex] + " " + ((buyBulletsIndex != 7) ? GameData.bulletPriceStr : GameData.priceStr) + GameData.gunsBulletsPrice[buyBulletsIndex];
 		needCoins.text = string.Empty + int.Parse(buyBulletCount.label.text) * GameData.gunsBulletsPrice[buyBulletsIndex];
 	}
 
-	private void showObjs(GameObject[] objs, bool b)
+	private void showObjs(GameObject[] objs, bool active)
 	{
-		GameObject[] array = objs;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject obj in objs)
 		{
-			gameObject.SetActive(b);
+			obj.SetActive(active);
 		}
 	}
 
@@ -618,32 +596,29 @@ public class Store : MonoBehaviour
 			SelectMode.localPosition = new Vector3(-36f, SelectMode.localPosition.y, 0f);
 		}
 		gCount.text = string.Empty + GameData.gCount_CustomMode;
-		gIntelligent.sliderValue = (float)(GameData.terroristsIntelligent - 1) * 0.01f;
+		gIntelligent.sliderValue = (GameData.terroristsIntelligent - 1) * 0.01f;
 		sensitivity.sliderValue = (int)((GameData.sensitivityValue - 0.03f) * 100f) * 0.01f;
 		if (GameData.curMode == GameMode.Custom)
 		{
-			GameObject[] array = customObjs;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject obj in customObjs)
 			{
-				gameObject.SetActive(true);
+				obj.SetActive(true);
 			}
 		}
 		else
 		{
-			GameObject[] array2 = customObjs;
-			foreach (GameObject gameObject2 in array2)
+			foreach (GameObject obj in customObjs)
 			{
-				gameObject2.SetActive(false);
+				obj.SetActive(false);
 			}
 		}
 	}
 
 	private void showWeaponsPage()
 	{
-		GameObject[] array = weaponObjs;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject obj in weaponObjs)
 		{
-			gameObject.SetActive(false);
+			obj.SetActive(false);
 		}
 		weaponObjs[weaponsPageIndex * 2].SetActive(true);
 		bulletCount1.text = string.Empty + GameData.gunsBulletsClip[weaponsPageIndex * 2];
@@ -737,10 +712,9 @@ public class Store : MonoBehaviour
 		storeWeapons.SetActive(false);
 		storeCoins.SetActive(false);
 		storeBuyBullets.SetActive(false);
-		GameObject[] array = tabObjs;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject obj in tabObjs)
 		{
-			gameObject.SetActive(true);
+			obj.SetActive(true);
 		}
 		switch (storeState)
 		{
@@ -803,7 +777,7 @@ public class Store : MonoBehaviour
 		medicalCount.text = string.Empty + GameData.medicalCount;
 		coinsCount.text = string.Empty + GameData.coinCount;
 		defense.text = GameData.defenseValueStr + GameData.defensePower;
-		float num = 1f - GameData.defensePowerxs;
-		damage.text = GameData.reduceDamage.Replace("$", (num * 100f).ToString("F2") + "%");
+		float reduction = 1f - GameData.defensePowerxs;
+		damage.text = GameData.reduceDamage.Replace("$", (reduction * 100f).ToString("F2") + "%");
 	}
 }
