@@ -27,8 +27,8 @@ public class GunSoundController : MonoBehaviour
 
 	private void AWPBoltSound ()
 	{
-		// Unlike the AK47 class, there is no isPlaying check here, so every call restarts the
-		// clip.
+		// Unlike the gangsters' AK47 sounds, there is no isPlaying check here, so every call
+		// restarts the clip.
 		if (GameData.isSound) {
 			AWPboltAudio.Play ();
 		}

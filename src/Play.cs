@@ -121,10 +121,10 @@ public class Play : MonoBehaviour {
 	
 	public void BackOnClick()
 	{
+		// The tutorial blocks leaving the round.
 		if( !GameData.bDesc )
 		{
 			DoBack();
-			// The tutorial blocks leaving the round.
 			CytarenSdk.Instance.ShowInterstitial();
 		}		
 	}

@@ -233,18 +233,18 @@ public class Player : MonoBehaviour {
 		// only once.
 		if (armGuiTextures0 ==null){
 			armGuiTextureObjs[0]=Instantiate(armGuiTextureObjs[0]) as GameObject;
-			armGuiTextures0 = (UISprite)armGuiTextureObjs[0].GetComponent<UISprite>();
+			armGuiTextures0 = armGuiTextureObjs[0].GetComponent<UISprite>();
 		}
 		if (armGuiTextures1 ==null) {
 			armGuiTextureObjs[1]=Instantiate(armGuiTextureObjs[1]) as GameObject;
-			armGuiTextures1=(UISprite)armGuiTextureObjs[1].GetComponent<UISprite>();
+			armGuiTextures1=armGuiTextureObjs[1].GetComponent<UISprite>();
 		}
 		
 		armVec3 = new Vector3(Screen.width*0.5f, 150.0f, 0.0f);
 		armSightVec3 = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f);
 		
 		player = GameObject.Find("PlayerObj");
-		cc = (CharacterController) player.GetComponent<CharacterController>();
+		cc = player.GetComponent<CharacterController>();
 		// Standing offset of the controller above the character; DoNoHide relies on it.
 		ccHeight=playerController.transform.position.y - cc.transform.position.y;
 		
@@ -316,18 +316,18 @@ public class Player : MonoBehaviour {
 
 	/// <summary>
 	/// Returns true when the press was consumed, by a reload under way, by starting a reload or by
-	/// reporting no spare clips. qz (button) refuses only a full magazine. Otherwise it acts only on
+	/// reporting no spare clips. forced (button) refuses only a full magazine. Otherwise it acts only on
 	/// an empty one, so shoot turns a fire press on an empty magazine into a reload.
 	/// </summary>
-	bool ReloadGun(bool qz) {
+	bool ReloadGun(bool forced) {
 		if (bReload) {
 			return true;
 		}
-		if (!qz && GameData.gunBullets[GameData.curSelectedGun] != 0)
+		if (!forced && GameData.gunBullets[GameData.curSelectedGun] != 0)
 		{
 			return false;
 		}
-		if (qz && GameData.gunBullets[GameData.curSelectedGun] == GameData.gunsBulletsPerClip[GameData.curSelectedGun])
+		if (forced && GameData.gunBullets[GameData.curSelectedGun] == GameData.gunsBulletsPerClip[GameData.curSelectedGun])
 		{
 			return false;
 		}
