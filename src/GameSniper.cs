@@ -139,7 +139,7 @@ public class GameSniper : MonoBehaviour {
 
 	public void FailLevel() {
 		CytarenSdk.Instance.ShowInterstitial();
-		Messenger<int>.Broadcast("switchWeapon", 8);
+		Messenger<int>.Broadcast("switchWeapon", (int)GUNS.NULL);
 		if (GameData.curMode == GameMode.Level) {
 			Messenger<string,int>.Broadcast("PopMsg", GameData.lostStr2,2);
 		} else {

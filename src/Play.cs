@@ -112,7 +112,7 @@ public class Play : MonoBehaviour {
 	
 	public void BombOnClick()
 	{
-		Messenger<int>.Broadcast("switchWeapon",7);
+		Messenger<int>.Broadcast("switchWeapon",(int)GUNS.BOMB);
 		bInit = false;
 		updatePlayData();
 		Messenger.Broadcast("buttonClick");
@@ -197,18 +197,18 @@ public class Play : MonoBehaviour {
 		}
 		
 		// Gun 6 goes to 7, 7 returns to the selected AWP, and any other gun goes to 6.
-		if( GameData.curSelectedGun == 6 )
+		if( GameData.curSelectedGun == (int)GUNS.DESERTEAGLE )
 		{
-			Messenger<int>.Broadcast("switchWeapon",7);
+			Messenger<int>.Broadcast("switchWeapon",(int)GUNS.BOMB);
 			
 		}
-		else if( GameData.curSelectedGun == 7 )
+		else if( GameData.curSelectedGun == (int)GUNS.BOMB )
 		{
 			Messenger<int>.Broadcast("switchWeapon",GameData.curSelectedAwp);
 		}
 		else
 		{
-			Messenger<int>.Broadcast("switchWeapon",6);			
+			Messenger<int>.Broadcast("switchWeapon",(int)GUNS.DESERTEAGLE);			
 		}
 		// Forces Update to rebuild the gun models and labels for the new weapon.
 		bInit = false;		

@@ -141,7 +141,7 @@ public class Player : MonoBehaviour {
 		GameData.gunBullets[GameData.curSelectedGun]--;
 		beginShootTime = Time.time;
 		
-		if (GameData.curSelectedGun != 7) {
+		if (GameData.curSelectedGun != (int)GUNS.BOMB) {
 			Ray ray;
 				
 			if(!bSight)
@@ -196,7 +196,7 @@ public class Player : MonoBehaviour {
 	/// </summary>
 	void DoTmpNoSight(bool reload = false) {
 		 
-		if (GameData.curSelectedGun != 5 || reload) {
+		if (GameData.curSelectedGun != (int)GUNS.G3SG || reload) {
 			if (isJuji()) {
 				if (bSight) {
 					bSight = false;
@@ -280,7 +280,7 @@ public class Player : MonoBehaviour {
 	/// </summary>
 	bool isJuji()
 	{
-		return GameData.curSelectedGun != 6 && GameData.curSelectedGun != 7;
+		return GameData.curSelectedGun != (int)GUNS.DESERTEAGLE && GameData.curSelectedGun != (int)GUNS.BOMB;
 	}
 
 	/// <summary>
@@ -340,7 +340,7 @@ public class Player : MonoBehaviour {
 		} else {
 			Messenger<string>.Broadcast("showMsg",GameData.buyBulletDesc);
 			Messenger.Broadcast("dryFire");
-			if(GameData.curSelectedGun==6)
+			if(GameData.curSelectedGun==(int)GUNS.DESERTEAGLE)
 			{
 				BroadcastMessage("shootEmpty", SendMessageOptions.DontRequireReceiver);	
 			}

@@ -14,7 +14,7 @@ public class SniperAnim : MonoBehaviour {
 	}
 
 	public void draw(){
-		if( GameData.curSelectedGun == 7  ){
+		if( GameData.curSelectedGun == (int)GUNS.BOMB  ){
 			DeployBomb();
 		} else {
 			bShoot = false;
@@ -34,7 +34,7 @@ public class SniperAnim : MonoBehaviour {
 	}
 
 	public void reload(){
-		if( GameData.curSelectedGun == 7 ){
+		if( GameData.curSelectedGun == (int)GUNS.BOMB ){
 			bShoot = false;
 		} else {
 			bShoot = false;
@@ -43,11 +43,11 @@ public class SniperAnim : MonoBehaviour {
 	}
 
 	public void shoot1(){
-		if( GameData.curSelectedGun  == 7 ){
+		if( GameData.curSelectedGun  == (int)GUNS.BOMB ){
 			PullinBomb();
 		} else {
 			// Gun 6 leaves bShoot set, so Update sends no setShoot when this clip ends.
-			if( GameData.curSelectedGun != 6 ){
+			if( GameData.curSelectedGun != (int)GUNS.DESERTEAGLE ){
 				bShoot = false;
 			}
 			animation.Stop();
@@ -67,7 +67,7 @@ public class SniperAnim : MonoBehaviour {
 	}
 
 	void Start () {
-		if( GameData.curSelectedGun == 3 && gun!=null){
+		if( GameData.curSelectedGun == (int)GUNS.AWPNEW2 && gun!=null){
 			gun.renderer.material.mainTexture = (Texture)Resources.Load("awp3");
 		}
 	}

@@ -564,7 +564,7 @@ public class Store : MonoBehaviour
 			Messenger.Broadcast<int>("switchWeapon", gunIndex);
 		}
 		GameData.saveCurSelectedGun(gunIndex);
-		if (gunIndex != 6 && gunIndex != 7)
+		if (gunIndex != (int)GUNS.DESERTEAGLE && gunIndex != (int)GUNS.BOMB)
 		{
 			GameData.saveCurSelectedAwp(gunIndex);
 		}
@@ -573,7 +573,7 @@ public class Store : MonoBehaviour
 
 	private void showBuyBullets()
 	{
-		gunBulletPrice.text = GameData.guns[buyBulletsIndex] + " " + ((buyBulletsIndex != 7) ? GameData.bulletPriceStr : GameData.priceStr) + GameData.gunsBulletsPrice[buyBulletsIndex];
+		gunBulletPrice.text = GameData.guns[buyBulletsIndex] + " " + ((buyBulletsIndex != (int)GUNS.BOMB) ? GameData.bulletPriceStr : GameData.priceStr) + GameData.gunsBulletsPrice[buyBulletsIndex];
 		needCoins.text = string.Empty + int.Parse(buyBulletCount.label.text) * GameData.gunsBulletsPrice[buyBulletsIndex];
 	}
 
@@ -749,7 +749,7 @@ public class Store : MonoBehaviour
 			tabBgObj.transform.localPosition = tabObjs[1].transform.localPosition;
 			tabObjs[1].SetActive(false);
 			showBuyBullets();
-			if (buyBulletsIndex != 7)
+			if (buyBulletsIndex != (int)GUNS.BOMB)
 			{
 				bullet2.SetActive(true);
 				bomb2.SetActive(false);
