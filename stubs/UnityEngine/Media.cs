@@ -1,5 +1,6 @@
 // Stand-in for the engine (UnityEngine): animation, sound, effects, lines, lights, materials and loaded
-// resources. Not the engine; see README.md. Every clip and sound is a blank placeholder of one fixed length.
+// resources. Not the engine; see README.md. A clip moves transforms by the curves set on it; any other clip and
+// every sound is a blank placeholder of one fixed length.
 using System;
 using System.Collections.Generic;
 
@@ -9,23 +10,22 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		/// <summary>Every clip plays for this long at speed 1.</summary>
+		/// <summary>A clip without curves plays for this long at speed 1.</summary>
 		public const float ClipLength = 1f;
 		internal Animation owner;
+		internal AnimationClip clip;
 		internal bool on;
 		internal float startTime;
 		public float speed = 1f;
 		public float weight = 1f;
 		public WrapMode wrapMode = WrapMode.Default;
 
-		internal bool Loops
-		{
-			get
-			{
-				WrapMode m = wrapMode == WrapMode.Default ? owner.wrapMode : wrapMode;
-				return m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever;
-			}
-		}
+		WrapMode Mode { get { return wrapMode == WrapMode.Default ? owner.wrapMode : wrapMode; } }
+		internal bool Loops { get { return Mode == WrapMode.Loop || Mode == WrapMode.PingPong || Mode == WrapMode.ClampForever; } }
+		internal float length { get { return clip != null ? clip.length : ClipLength; } }
+
+		/// <summary>Where in its clip the state is: a looping clip starts over, the others hold their end.</summary>
+		internal float ClipTime { get { return Mode == WrapMode.Loop ? time % length : Math.Min(time, length); } }
 
 		public float time
 		{
@@ -49,15 +49,27 @@ namespace UnityEngine
 		public WrapMode wrapMode = WrapMode.Default;
 		[NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		[NonSerialized] string last = "default";
+		AnimationClip[] clips = new AnimationClip[0];
+		string[] clipNames = new string[0];
 
 		public AnimationState this[string name]
 		{
 			get
 			{
 				AnimationState s;
-				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { owner = this };
+				int i = Array.IndexOf(clipNames, name);
+				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { owner = this, clip = i < 0 ? null : clips[i] };
 				return s;
 			}
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			Array.Resize(ref clips, clips.Length + 1);
+			Array.Resize(ref clipNames, clipNames.Length + 1);
+			clips[clips.Length - 1] = clip;
+			clipNames[clipNames.Length - 1] = newName;
+			this[newName].clip = clip;
 		}
 
 		public bool isPlaying { get { foreach (var s in states.Values) if (s.playing) return true; return false; } }
@@ -83,10 +95,65 @@ namespace UnityEngine
 
 		public void Stop() { foreach (var s in states.Values) s.on = false; }
 
-		/// <summary>The engine's animation step, after the scripts' Update: clips past their length stop, so scripts see it the next frame.</summary>
+		/// <summary>
+		/// The engine's animation step, after the scripts' Update: playing clips pose the transforms; clips past
+		/// their length stop in their last pose, so scripts see it the next frame.
+		/// </summary>
 		internal override void Tick(float dt)
 		{
-			foreach (var s in states.Values) if (s.on && !s.Loops && s.time >= AnimationState.ClipLength) s.on = false;
+			foreach (var s in states.Values)
+			{
+				if (!s.on) continue;
+				if (s.clip != null) s.clip.Sample(transform, s.ClipTime);
+				if (!s.Loops && s.time >= s.length) s.on = false;
+			}
+		}
+	}
+
+	/// <summary>Curves on the local position and rotation of the transform at a path under the animated object ("" for itself).</summary>
+	public class AnimationClip : Object
+	{
+		class Curve { public string path, property; public AnimationCurve curve; }
+		readonly List<Curve> curves = new List<Curve>();
+
+		/// <summary>The time of its last key.</summary>
+		internal float length;
+
+		/// <summary>The property is "localPosition.x" (.y, .z) or "localRotation.x" (.y, .z, .w) of a Transform.</summary>
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			curves.Add(new Curve { path = relativePath, property = propertyName, curve = curve });
+			foreach (Keyframe k in curve.keys) length = Math.Max(length, k.time);
+		}
+
+		/// <summary>Poses the transforms as the curves are at that time; a rotation's four values are normalized together.</summary>
+		internal void Sample(Transform root, float time)
+		{
+			var turned = new HashSet<Transform>();
+			foreach (Curve c in curves)
+			{
+				Transform t = root;
+				foreach (string name in c.path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+					t = t == null ? null : t.children.Find(child => child.name == name);
+				if (t == null) continue;
+				float v = c.curve.Evaluate(time);
+				switch (c.property)
+				{
+					case "localPosition.x": t.localPosition.x = v; break;
+					case "localPosition.y": t.localPosition.y = v; break;
+					case "localPosition.z": t.localPosition.z = v; break;
+					case "localRotation.x": t.localRotation.x = v; turned.Add(t); break;
+					case "localRotation.y": t.localRotation.y = v; turned.Add(t); break;
+					case "localRotation.z": t.localRotation.z = v; turned.Add(t); break;
+					case "localRotation.w": t.localRotation.w = v; turned.Add(t); break;
+				}
+			}
+			foreach (Transform t in turned)
+			{
+				Quaternion q = t.localRotation;
+				float n = (float)Math.Sqrt(Quaternion.Dot(q, q));
+				t.localRotation = new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+			}
 		}
 	}
 
