@@ -66,6 +66,21 @@ public static class Scenes
 
 	static GameObject Prefab(GameObject go) { return Host.MakePrefab(go); }
 
+	/// <summary>A one-second clip that turns the parts, upright as they stand, by the fall about their object's origin.</summary>
+	static AnimationClip FallClip(Quaternion fall, params Transform[] parts)
+	{
+		var clip = new AnimationClip();
+		string[] properties = { "localPosition.x", "localPosition.y", "localPosition.z", "localRotation.x", "localRotation.y", "localRotation.z", "localRotation.w" };
+		foreach (Transform part in parts)
+		{
+			Vector3 p = part.localPosition, down = fall * p;
+			float[] from = { p.x, p.y, p.z, 0, 0, 0, 1 }, to = { down.x, down.y, down.z, fall.x, fall.y, fall.z, fall.w };
+			for (int i = 0; i < properties.Length; i++)
+				clip.SetCurve(part.name, typeof(Transform), properties[i], new AnimationCurve(new Keyframe(0, from[i]), new Keyframe(1, to[i])));
+		}
+		return clip;
+	}
+
 	static void Splash()
 	{
 		GameObject root = Make("LoadingFirst");
@@ -145,7 +160,7 @@ public static class Scenes
 
 		GameObject gangster = Make("Gangster", null, "Gangsters");
 		GangsterS g = Add<GangsterS>(gangster);
-		Add<Animation>(gangster);
+		Animation gangsterAnimation = Add<Animation>(gangster);
 		Add<GangsterAnimS>(gangster);
 		Add<GangsterSoundControllerS>(gangster);
 		Add<NavMeshAgent>(gangster);
@@ -154,6 +169,14 @@ public static class Scenes
 		head.size = new Vector3(0.4f, 0.4f, 0.4f);
 		BoxCollider body = Add<BoxCollider>(At("Body", gangster, 0, 0.8f, 0, "GangsterBody"));
 		body.size = new Vector3(0.8f, 1.4f, 0.5f);
+		// The die clips lay the body down about its feet: forward, back, to its left or right; crouching, forward.
+		var falls = new Dictionary<string, Vector3>
+		{
+			{ "die_crouch_AK47", new Vector3(90, 0, 0) }, { "die_crouch_ShotGun", new Vector3(90, 0, 0) },
+			{ "die_frontdown", new Vector3(90, 0, 0) }, { "die_backdown", new Vector3(-90, 0, 0) },
+			{ "die_leftdown", new Vector3(0, 0, 90) }, { "die_rightdown", new Vector3(0, 0, -90) },
+		};
+		foreach (var fall in falls) gangsterAnimation.AddClip(FallClip(Quaternion.Euler(fall.Value), head.transform, body.transform), fall.Key);
 		g.ak47Obj = Make("AK47", gangster);
 		g.ak47ShootPos = At("AK47ShootPos", g.ak47Obj, 0, 1.3f, 0.6f).transform;
 		g.shotGunObj = Make("ShotGun", gangster);

@@ -127,6 +127,17 @@ public class GangsterTests
 	}
 
 	[Fact]
+	public void AShotGangsterFallsSoTheOneStandingBehindItCanBeShot()
+	{
+		if (Fresh.Elsewhere()) return;
+		Commands game = Round.Start();
+		GangsterS[] wave = Round.Alive();
+		Round.Shoot(game, wave[0], Round.Head);
+		Round.Shoot(game, wave[1], Round.Head, 11);
+		Assert.Contains("gangsters: " + (wave.Length - 2) + " alive, 2 down", game.Look());
+	}
+
+	[Fact]
 	public void WavesComeTillTheQuotaThenTheWinDialogSavesTheNextLevelOrEndsTheCustomCount()
 	{
 		if (Fresh.Elsewhere()) return;
