@@ -57,8 +57,11 @@ namespace UnityEngine
 			get
 			{
 				AnimationState s;
-				int i = Array.IndexOf(clipNames, name);
-				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { owner = this, clip = i < 0 ? null : clips[i] };
+				if (!states.TryGetValue(name, out s))
+				{
+					int i = Array.IndexOf(clipNames, name);
+					states[name] = s = new AnimationState { owner = this, clip = i < 0 ? null : clips[i] };
+				}
 				return s;
 			}
 		}
